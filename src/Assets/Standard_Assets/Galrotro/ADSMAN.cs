@@ -225,7 +225,7 @@ public class ADSMAN : MonoBehaviour {
 	
 	
 	public static void adsmaninit(){
-		
+		_instance=Instance;
 	}
 	
 	
