@@ -11,8 +11,7 @@ namespace Heyzap {
 	public static class HZInterstitialAd {
 		public delegate void AdDisplayListener(string adState,string adTag);
 		public static int Shown;
-		static AdDisplayListener listener;
-		public static void SetDisplayListener(AdDisplayListener displayListener){listener=displayListener;if(HeyzapAds.PublisherId!=null&&HeyzapAds.Fetch!=null){listener(HeyzapAds.Fetch,null);}}
+		public static void SetDisplayListener(AdDisplayListener listener){if(HeyzapAds.PublisherId!=null&&HeyzapAds.Fetch!=null){listener(HeyzapAds.Fetch,null);}}
 		public static bool IsAvailable(){return HeyzapAds.PublisherId!=null&&HeyzapAds.Fetch=="available";}
 		public static void Show(){if(IsAvailable()){Shown++;Engine.Log("Heyzap: interstitial shown");}}
 	}

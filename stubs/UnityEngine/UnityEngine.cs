@@ -85,7 +85,7 @@ namespace UnityEngine {
 			frame++;Time.realtimeSinceStartup+=seconds;Time.deltaTime=seconds*Time.timeScale;time+=Time.deltaTime;
 			Send("Update");
 			foreach(var i in invokes.ToArray()){while(invokes.Contains(i)&&i.next<=time){i.next+=i.rate;Call(i.target,i.method);}}
-			for(int k=coroutines.Count-1;k>=0;k--){var c=coroutines[k];if(!c.done&&(c.waitfor is Coroutine inner?inner.done:c.frame<frame)){Step(c);}}
+			for(int k=coroutines.Count-1;k>=0;k--){var c=coroutines[k];if(c.waitfor is Coroutine inner?inner.done:c.frame<frame){Step(c);}}
 			coroutines.RemoveAll(c=>c.done);
 			GUI.texts.Clear();Send("OnGUI");
 			var now=string.Join(" + ",GUI.texts);
