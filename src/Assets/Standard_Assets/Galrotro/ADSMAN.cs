@@ -311,7 +311,7 @@ public class ADSMAN_HELPER : MonoBehaviour{
 			if(src.Substring(0,1)!="{" || src.Substring(src.Length-1)!="}"){
 				done ("error");			
 			}else{
-				done (www.text.ToString());
+				done (www.text);
 		    }
 			
 		}else{
@@ -409,7 +409,7 @@ public class ADSMAN_HELPER : MonoBehaviour{
 	public IEnumerator fadeto_ad(){
 		if(alpha1>0){yield break;}
 		if(zeitinpause_inaktiv_adsoffen-lastad > ADSMAN.minzeitzwischenads){
-			float puls=0.1f;int i=0;
+			float puls=0.1f;
 			while(alpha1<=1.6f){
 				yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(puls));
 				if(ADSMAN.in_welchen_level_auto_inter[lvlc]){
@@ -417,7 +417,6 @@ public class ADSMAN_HELPER : MonoBehaviour{
 				}else{
 					alpha1=0;yield break;
 				}
-				++i;
 			}
 			alpha1=0;interscautocount=1;
 			ADSMAN.showad_simple();
@@ -433,11 +432,10 @@ public class ADSMAN_HELPER : MonoBehaviour{
 	public IEnumerator fadeto_ad_interstitalx(){
 		if(alpha1>0){yield break;}
 		if(zeitinpause_inaktiv_adsoffen-lastad > ADSMAN.minzeitzwischenads || ADSMAN.adsshowncounter == 0){
-			float puls=0.1f;int i=0;
+			float puls=0.1f;
 			while(alpha1<=1.6f){
 				yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(puls));
-				alpha1+=0.1f;
-				++i;
+				alpha1+=puls;
 			}
 			ADSMAN.showad_simple();
 			solid_noalpha_fadeinterstital=1;
