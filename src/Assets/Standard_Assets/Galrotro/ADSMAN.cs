@@ -338,7 +338,7 @@ public class ADSMAN_HELPER : MonoBehaviour{
 		}
 	}
 	
-	private int tex1;
+	private int texturesmade;
 	Texture2D texture;Texture2D texture2;
 	private float alpha1=0;
 	private float pleasewaitbug=0;
@@ -457,16 +457,16 @@ public class ADSMAN_HELPER : MonoBehaviour{
 	
 
 	void OnGUI(){	
-		if(tex1==0){texture=new Texture2D(1,1);texture.SetPixel(1,1,Color.black);texture.Apply();
+		if(texturesmade==0){texture=new Texture2D(1,1);texture.SetPixel(1,1,Color.black);texture.Apply();
 			texture2=new Texture2D(1,1);texture2.SetPixel(1,1,Color.white);texture2.Apply();
-		tex1=1;}
+		texturesmade=1;}
 		if(solid_noalpha_fadeinterstital>0f){
 			
 			pleasewaitbug+=Time.deltaTime;if(pleasewaitbug>5){solid_noalpha_fadeinterstital=0;pleasewaitbug=0;}
 			ADSMAN.banneruphide();	ADSMAN.bannerdownhide();		
 			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), texture);
-			float gg=Screen.width*0.5f;
-			GUI.Button(new Rect(Screen.width/2-gg/2, Screen.height*0.4f, gg, Screen.height*0.65f), "Please wait...",customButton);
+			float buttonwidth=Screen.width*0.5f;
+			GUI.Button(new Rect(Screen.width/2-buttonwidth/2, Screen.height*0.4f, buttonwidth, Screen.height*0.65f), "Please wait...",customButton);
 			
 		}
 		if(alpha1>0f){
@@ -480,18 +480,18 @@ public class ADSMAN_HELPER : MonoBehaviour{
 				customButton=GUI.skin.label;
 				customButton.fontSize=(int)(((Screen.height+Screen.width)/2)*0.05f);
 				customButton.alignment=TextAnchor.UpperCenter;
-				float gg=Screen.width*0.5f;
-				GUI.Button(new Rect(Screen.width/2-gg/2, Screen.height*0.4f, gg, Screen.height*0.65f), "LOADING...",customButton);
+				float buttonwidth=Screen.width*0.5f;
+				GUI.Button(new Rect(Screen.width/2-buttonwidth/2, Screen.height*0.4f, buttonwidth, Screen.height*0.65f), "LOADING...",customButton);
 				
-				float aa=alpha1/1.5f;
-				GUI.DrawTexture(new Rect(Screen.width/2-Screen.width*breitebalken/2, Screen.height*positionyinprozent, Screen.width*breitebalken*aa, Screen.height*hoehebalken), texture2);
+				float progress=alpha1/1.5f;
+				GUI.DrawTexture(new Rect(Screen.width/2-Screen.width*breitebalken/2, Screen.height*positionyinprozent, Screen.width*breitebalken*progress, Screen.height*hoehebalken), texture2);
 				GUI.DrawTexture(new Rect(Screen.width/2-Screen.width*breitebalken/2, Screen.height*positionyinprozent-hoehestrich*Screen.height, Screen.width*breitebalken, hoehestrich*Screen.height), texture2);
 				GUI.DrawTexture(new Rect(Screen.width/2-Screen.width*breitebalken/2, Screen.height*(hoehebalken+positionyinprozent), Screen.width*breitebalken, hoehestrich*Screen.height), texture2);
 				GUI.DrawTexture(new Rect(Screen.width/2-Screen.width*breitebalken/2-breitestrich*Screen.height, Screen.height*positionyinprozent-hoehestrich*Screen.height, breitestrich*Screen.height, hoehebalken*Screen.height+hoehestrich*Screen.height*2), texture2);
 				GUI.DrawTexture(new Rect(Screen.width/2+Screen.width*breitebalken/2, Screen.height*positionyinprozent-hoehestrich*Screen.height, breitestrich*Screen.height, hoehebalken*Screen.height+hoehestrich*Screen.height*2), texture2);	
 				Color col2=GUI.color;col2.a=loadingscreen;GUI.color=col2;
 				GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), texture);
-				GUI.Button(new Rect(Screen.width/2-gg/2, Screen.height/2.2f, gg, Screen.height*0.65f), "LOADING...",customButton);
+				GUI.Button(new Rect(Screen.width/2-buttonwidth/2, Screen.height/2.2f, buttonwidth, Screen.height*0.65f), "LOADING...",customButton);
 				
 		}
 	}
